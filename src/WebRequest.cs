@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Web;
+using System.Xml.Linq;
 
 namespace BaseUtilsNew
 {
@@ -158,8 +159,12 @@ namespace BaseUtilsNew
         /// <returns></returns>
         public static string GetConfig(string key, string filename = "settings")
         {
-            // Always returns "" whatever key or filename is given.
-            return "";
+            // <filename>.config in the application's base folder, shaped as appSettings.
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, filename + ".config");
+            if (!File.Exists(path))
+                return "";
+            XElement add = XDocument.Load(path).Root.Elements("add").FirstOrDefault(e => (string)e.Attribute("key") == key);
+            return add == null ? "" : (string)add.Attribute("value") ?? "";
         }
 
         #region Http Post请求

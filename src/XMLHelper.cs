@@ -100,8 +100,8 @@ namespace BaseUtilsNew
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
 
-                    // Writes UTF-8 without a BOM, so the bytes are decoded below with the caller's
-                    // encoding even when that is not UTF-8.
+                    // Writes UTF-8 without a BOM, so the bytes are decoded below as UTF-8 whatever
+                    // encoding the caller names.
                     XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, new UTF8Encoding(false));
 
                     xmlTextWriter.Formatting = Formatting.None;
@@ -116,7 +116,7 @@ namespace BaseUtilsNew
 
                     xmlTextWriter.Close();
 
-                    xmlString = encoding.GetString(memoryStream.ToArray());
+                    xmlString = Encoding.UTF8.GetString(memoryStream.ToArray());
                 }
 
 
