@@ -20,9 +20,9 @@ namespace BaseUtilsNew
         public static string EwebIpToTab(string oStr, string ip, string addStr)
         {
             // ip and addStr go into the pattern unescaped, so regex metacharacters in them (such
-            // as the dots of an IP) match as patterns; "src?" lets "sr=" match too, and ".*?"
-            // reaches from src= to the first ip/addStr on the line.
-            Regex re = new Regex(@"(src?=.*?" + ip + "/" + addStr + "?/)", RegexOptions.IgnoreCase);
+            // as the dots of an IP) match as patterns; "src?" lets "sr=" match too, and "[^\s>]*?"
+            // keeps the match inside one attribute value.
+            Regex re = new Regex(@"(src?=[^\s>]*?" + ip + "/" + addStr + "?/)", RegexOptions.IgnoreCase);
             // Every match is rewritten to the literal host placeholder "[$]", so EwebTabToIp can
             // later put a real address back.
             return re.Replace(oStr, "src=\"http://[$]/" + addStr + "/");
@@ -43,7 +43,7 @@ namespace BaseUtilsNew
             }
             // Any path ending in /addStr/ matches whatever host precedes it, including the "[$]"
             // placeholder written by EwebIpToTab.
-            Regex re = new Regex(@"(src?=.*?/" + addStr + "?/)", RegexOptions.IgnoreCase);
+            Regex re = new Regex(@"(src?=[^\s>]*?/" + addStr + "?/)", RegexOptions.IgnoreCase);
             return re.Replace(oStr, "src=\"" + ip + "/" + addStr + "/");
 
 

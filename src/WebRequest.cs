@@ -205,19 +205,21 @@ namespace BaseUtilsNew
                     // set earlier are lost; it runs before ContentLength is set.
                     request.Headers = webHeaderCollection;
                 }
-                if (cookieContainer != null && cookieContainer.Count > 0)
+                if (cookieContainer != null)
                 {
-                    // An empty container is ignored, so cookies the server sets in its response
-                    // are not captured into it.
+                    // Also an empty container, so cookies the server sets in its response are
+                    // captured into it.
                     request.CookieContainer = cookieContainer;
                 }
                 byte[] buffer = encoding.GetBytes(body);
                 // ContentLength is the UTF-8 byte count, not the character count, so non-ASCII
                 // bodies are sized correctly.
                 request.ContentLength = buffer.Length;
-                // The request stream is not disposed here and no Content-Type is set; the response
-                // is likewise only disposed through the reader.
-                request.GetRequestStream().Write(buffer, 0, buffer.Length);
+                // No Content-Type is set; the response is only disposed through the reader.
+                using (Stream requestStream = request.GetRequestStream())
+                {
+                    requestStream.Write(buffer, 0, buffer.Length);
+                }
                 //获取Response
                 HttpWebResponse res = (HttpWebResponse)request.GetResponse();
                 // The body is always decoded as UTF-8, whatever charset the response declares.
@@ -275,7 +277,7 @@ namespace BaseUtilsNew
                     // Referer.
                     request.Headers = webHeaderCollection;
                 }
-                if (cookieContainer != null && cookieContainer.Count > 0)
+                if (cookieContainer != null)
                 {
                     request.CookieContainer = cookieContainer;
                 }

@@ -50,7 +50,7 @@ namespace BaseUtilsNew
                 {
                     // Reports whether the text begins with the encoding's byte-order mark, a
                     // common reason for parse failures.
-                    if (Xml.StartsWith(Encoding.UTF8.GetString(encoding.GetPreamble())))
+                    if (Xml.StartsWith(Encoding.UTF8.GetString(encoding.GetPreamble()), StringComparison.Ordinal))
                     {
                         containsEncodingHeader = true;
                     }
@@ -130,7 +130,7 @@ namespace BaseUtilsNew
             if (isRemoveEmptyNodes)
             {
                 //删除空节点
-                doc.Descendants().Where(e => (e.IsEmpty || string.IsNullOrWhiteSpace(e.Value)) && !e.HasAttributes && !e.HasElements).Remove();
+                doc.Root.Descendants().Where(e => (e.IsEmpty || string.IsNullOrWhiteSpace(e.Value)) && !e.HasAttributes && !e.HasElements).Remove();
             }
             // The declaration names the requested encoding although the text was produced as
             // UTF-8.

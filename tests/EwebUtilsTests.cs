@@ -12,6 +12,10 @@ namespace BaseUtilsNew.Tests
             Assert.Equal("<img src=\"http://[$]/SCPZ/image/a.gif\">", tab);
             Assert.Equal("<img src=\"http://site.local/SCPZ/image/a.gif\">", EwebUtils.EwebTabToIp(tab, "site.local", "SCPZ"));
             Assert.Equal("<img src=\"http://site.local/SCPZ/image/a.gif\">", EwebUtils.EwebTabToIp(tab, "http://site.local", "SCPZ"));
+            // Only the src that holds the host and folder is rewritten; the markup before it stays.
+            string two = "<img src=\"http://other.local/x.gif\"><img src=\"http://eweb.local/SCPZ/a.gif\">";
+            Assert.Equal("<img src=\"http://other.local/x.gif\"><img src=\"http://[$]/SCPZ/a.gif\">", EwebUtils.EwebIpToTab(two, "eweb.local", "SCPZ"));
+            Assert.Equal("<img src=\"http://other.local/x.gif\"><img src=\"http://site.local/SCPZ/a.gif\">", EwebUtils.EwebTabToIp(EwebUtils.EwebIpToTab(two, "eweb.local", "SCPZ"), "site.local", "SCPZ"));
         }
     }
 }

@@ -106,6 +106,7 @@ namespace BaseUtilsNew.Tests
                     HttpListenerContext c = t.Result;
                     string body = new StreamReader(c.Request.InputStream, Encoding.UTF8).ReadToEnd();
                     byte[] reply = Encoding.UTF8.GetBytes("好 ok");
+                    c.Response.Headers.Add("Set-Cookie", "sid=s1; path=/");
                     c.Response.OutputStream.Write(reply, 0, reply.Length);
                     c.Response.Close();
                     return c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath + " " + c.Request.Headers["X-Token"] + " " + body;
@@ -122,6 +123,10 @@ namespace BaseUtilsNew.Tests
             Assert.Equal("GET /api/item t1 ", Exchange(url => WebRequest.HttpGet(url, headers, null)));
             Assert.Equal("POST /api/item t1 名=张三", Exchange(url => WebRequest.HttpPost(url, "名=张三", headers, null)));
             Assert.Equal("POST /api/item  a=1", Exchange(url => WebRequest.HttpPost(url, "a=1")));
+            // An empty container catches the cookies that the response sets.
+            CookieContainer cookies = new CookieContainer();
+            Exchange(url => WebRequest.HttpPost(url, "a=1", null, cookies));
+            Assert.Equal(1, cookies.Count);
             Assert.Throws<WebException>(() => WebRequest.HttpGet("http://127.0.0.1:" + FreePort() + "/"));
         }
     }

@@ -21,6 +21,8 @@ namespace BaseUtilsNew.Tests
             Assert.DoesNotContain("Note", xml);
             Assert.Contains("<Note />", XMLHelper.Serialize(new Person { Name = "Tom", Note = "" }, false));
             Assert.Equal("Tom", ((Person)XMLHelper.Deserialize(xml, typeof(Person))).Name);
+            // An object with every field empty keeps its root element.
+            Assert.NotNull(XMLHelper.Deserialize(XMLHelper.Serialize(new Person()), typeof(Person)));
         }
 
         [Fact]
