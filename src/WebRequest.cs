@@ -84,13 +84,13 @@ namespace BaseUtilsNew
             if (relativeUrl == null)
                 return "";
             // Already rooted paths are returned untouched, without the application root.
-            if (relativeUrl.Length == 0 || (relativeUrl[0]) == '/' || relativeUrl[0] == '\\')
+            if (relativeUrl.Length == 0 || relativeUrl[0] == '/' || relativeUrl[0] == '\\')
                 return relativeUrl;
-            int num = relativeUrl.IndexOf("://", StringComparison.Ordinal);
-            if (num != -1)
+            int schemeIndex = relativeUrl.IndexOf("://", StringComparison.Ordinal);
+            if (schemeIndex != -1)
             {
-                int num2 = relativeUrl.IndexOf('?');
-                if (num2 == -1 || num2 > num)
+                int queryIndex = relativeUrl.IndexOf('?');
+                if (queryIndex == -1 || queryIndex > schemeIndex)
                 {
                     return relativeUrl;
                 }
@@ -103,48 +103,47 @@ namespace BaseUtilsNew
             {
                 stringBuilder.Append('/');
             }
-            var flag = false;
-            bool flag2;
+            var inQuery = false;
+            bool lastWasSlash;
             if (relativeUrl.Length > 1 && relativeUrl[0] == '~' && (relativeUrl[1] == '/' || relativeUrl[1] == '\\'))
             {
                 relativeUrl = relativeUrl.Substring(2);
                 // Starting in the "last char was a slash" state drops extra leading slashes after
                 // "~/".
-                flag2 = true;
+                lastWasSlash = true;
             }
             else
             {
-                flag2 = false;
+                lastWasSlash = false;
             }
-            string text = relativeUrl;
-            for (var i = 0; i < text.Length; i++)
+            for (var i = 0; i < relativeUrl.Length; i++)
             {
-                var c = text[i];
-                if (!flag)
+                var c = relativeUrl[i];
+                if (!inQuery)
                 {
                     if (c == '?')
                     {
                         // After '?' the query string is copied verbatim, so slashes in parameter
                         // values are not collapsed.
-                        flag = true;
+                        inQuery = true;
                     }
                     else
                     {
                         if (c == '/' || c == '\\')
                         {
-                            if (flag2)
+                            if (lastWasSlash)
                             {
                                 // Repeated '/' or '\' collapse into a single '/', and backslashes
                                 // are normalised to forward slashes.
                                 continue;
                             }
                             stringBuilder.Append('/');
-                            flag2 = true;
+                            lastWasSlash = true;
                             continue;
                         }
-                        if (flag2)
+                        if (lastWasSlash)
                         {
-                            flag2 = false;
+                            lastWasSlash = false;
                         }
                     }
                 }
