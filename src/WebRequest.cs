@@ -24,11 +24,11 @@ namespace BaseUtilsNew
             if (request.RequestType.ToUpper() == "GET")
             {
                 // A missing key yields "" rather than null, so callers never get null back.
-                value = request.QueryString[key] == null ? "" : request.QueryString[key].ToString();
+                value = request.QueryString[key] == null ? "" : request.QueryString[key];
             }
             else
             {
-                value = request.Form[key] == null ? "" : request.Form[key].ToString();
+                value = request.Form[key] == null ? "" : request.Form[key];
             }
             // HTML-encoded, so "<b>" comes back as "&lt;b&gt;"; callers needing the raw value must
             // decode it.
@@ -59,7 +59,7 @@ namespace BaseUtilsNew
             string value = "";
             // Request[key] searches query string, form, cookies and server variables together,
             // unlike the overload above, which reads only one source depending on the verb.
-            value = HttpContext.Current.Request[key] == null ? "" : HttpContext.Current.Request[key].ToString();
+            value = HttpContext.Current.Request[key] == null ? "" : HttpContext.Current.Request[key];
             switch (formatType)
             {
                 case FormatType.Encode://直接进行编码转换
@@ -261,7 +261,6 @@ namespace BaseUtilsNew
             try
             {
                 //设置参数
-                Encoding encoding = Encoding.UTF8;
                 System.Net.ServicePointManager.SecurityProtocol =
    System.Net.SecurityProtocolType.Tls |
    System.Net.SecurityProtocolType.Tls11 |
