@@ -11,7 +11,7 @@ using System.Text;
 namespace BaseUtilsNew
 {
 
-    // <summary>
+    /// <summary>
     /// xml序列化与反序列化
     /// </summary>
     public class XMLHelper
